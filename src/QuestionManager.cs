@@ -447,11 +447,11 @@ public class QuestionManager : MonoBehaviour
     */
     public void RestartQuestions()
     {
+        // The reset comes before OrderRoundQuestions, whose coroutine runs StartQuestion at once
+        // and takes the first question of the new order.
+        roundQuestionIndex = 0;
 
         OrderRoundQuestions();
-        // The reset comes after OrderRoundQuestions, whose coroutine has already run StartQuestion
-        // up to its first wait.
-        roundQuestionIndex = 0;
     }
 
     //! Reset the question get new ones and show it

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class Option
+{
+    public string optionText;
+    public bool isCorrect;
+}
