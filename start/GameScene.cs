@@ -261,8 +261,8 @@ public class GameScene
         return new AudioClip { name = name };
     }
 
-    // Sets a private [SerializeField] field, as Unity's serializer does.
-    static void Wire(object target, string field, object value)
+    /// <summary>Sets a private [SerializeField] field, as Unity's serializer does.</summary>
+    public static void Wire(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
