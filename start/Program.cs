@@ -45,13 +45,15 @@ public static class Program
             PlayerLoop.Step((float)clock.Elapsed.TotalSeconds);
             clock.Restart();
 
+            // The running timer alone is no change; its showing or hiding is.
             string screen = scene.Screen();
-            if (screen != shown)
+            bool timer = scene.timerLabel.text != string.Empty;
+            if (screen + timer != shown)
             {
                 Console.WriteLine(screen);
-                if (scene.timerLabel.text != string.Empty)
+                if (timer)
                     Console.WriteLine("time " + scene.timerLabel.text);
-                shown = screen;
+                shown = screen + timer;
             }
             Thread.Sleep(20);
         }

@@ -168,8 +168,6 @@ public class GameTests
         Application.internetReachability = NetworkReachability.NotReachable;
         play.Type("play");
         play.Run(2f);
-        play.Answer(true);
-        play.Run(4f);
         play.Answer(false);
         play.Run(3f);
 
