@@ -168,8 +168,11 @@ public class GameTests
         Application.internetReachability = NetworkReachability.NotReachable;
         play.Type("play");
         play.Run(2f);
+        play.Answer(true);
+        play.Run(4f);
         play.Answer(false);
         play.Run(3f);
+        Assert.Equal("110", play.scene.score.text);
 
         play.Type("restart");
         Assert.False(play.scene.resultScreen.activeSelf);
