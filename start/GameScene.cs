@@ -158,7 +158,15 @@ public class GameScene
         KeyValuePair<Selectable, Action> command;
         if (!commands.TryGetValue(line, out command) || !CanClick(command.Key))
             return false;
-        command.Value();
+        // As in Unity, an exception in a click's handler is logged and the game goes on.
+        try
+        {
+            command.Value();
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e);
+        }
         return true;
     }
 
