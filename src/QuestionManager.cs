@@ -825,6 +825,8 @@ public class QuestionManager : MonoBehaviour
         if (timeUp)
         {
             timeUp = false;
+            // As after an answer, the options can't be clicked once the time is up.
+            EnableButtons(false);
             StartCoroutine(NextRound());
         }
 

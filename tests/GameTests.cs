@@ -79,6 +79,7 @@ public class GameTests
         play.Type("play");
         play.Run(2f + 15f);
         Assert.Equal(0f, play.TimeLeft);
+        Assert.False(play.scene.Type(play.RightSlot().ToString()));
         play.Run(1.5f);
         Assert.True(play.scene.resultScreen.activeSelf);
     }
