@@ -170,12 +170,12 @@ public class PlayerDataManager : MonoBehaviour
 
     public string GetLanguageID()
     {
-        return System.Convert.ToString(DecodeInMemory(playerData.LanguageID));
+        return DecodeInMemory(playerData.LanguageID);
     }
 
     public int GetLanguageIDAsInt()
     {
-        switch (System.Convert.ToString(DecodeInMemory(playerData.LanguageID)))
+        switch (DecodeInMemory(playerData.LanguageID))
         {
             case SPANISH_LANGUAGE_KEY:
                 return 0;
