@@ -36,10 +36,6 @@ public class QuestionManager : MonoBehaviour
     /*! Read the current questions order in a round*/
     int roundQuestionIndex;
 
-    /// <summary>
-    /// The round score is kept only in the form produced by EncodeInMemory; every read decodes it
-    /// and every write encodes it again.
-    /// </summary>
     private string currentQuestionString;
     private string currentAnswerString;
 
@@ -71,7 +67,11 @@ public class QuestionManager : MonoBehaviour
 
     public GameObject ResultScreen;
     
-    string roundscr = string.Empty;
+    /// <summary>
+    /// The round score is kept only in the form produced by EncodeInMemory; every read decodes it
+    /// and every write encodes it again.
+    /// </summary>
+    string roundScore = string.Empty;
     int currentRound;
     bool timeUp;
 
@@ -140,7 +140,7 @@ public class QuestionManager : MonoBehaviour
         // down.
         soundFx_AudioSource = GetComponent<AudioSource>();
         PlayerDataManager.instance.LoadGame();
-        roundscr = PlayerDataManager.instance.EncodeInMemory("0");
+        roundScore = PlayerDataManager.instance.EncodeInMemory("0");
         instance = this;
 
         // One entry per option slot. The shuffles below rely on exactly four entries.
@@ -170,10 +170,10 @@ public class QuestionManager : MonoBehaviour
 
         // Every backslash is removed before parsing, including escapes that were meant to stay in
         // the text.
-        string regexReplace = jsonString.Replace("\\", "");
+        string unescapedJson = jsonString.Replace("\\", "");
 
         // JsonUtility cannot parse a bare top-level array, so JsonHelper wraps it first.
-        Question[] questionArray = JsonHelper.getJsonArray<Question>(regexReplace);
+        Question[] questionArray = JsonHelper.getJsonArray<Question>(unescapedJson);
 
         for (int i = 0; i < questionArray.Length; i++)
         {
@@ -596,10 +596,10 @@ public class QuestionManager : MonoBehaviour
 
         // A correct answer is worth 100 points plus the time bonus. With 14 s left, the score
         // rises by 110.
-        roundscr = PlayerDataManager.instance.EncodeInMemory((System.Convert.ToInt32(PlayerDataManager.instance.DecodeInMemory(roundscr)) + 100).ToString());
+        roundScore = PlayerDataManager.instance.EncodeInMemory((System.Convert.ToInt32(PlayerDataManager.instance.DecodeInMemory(roundScore)) + 100).ToString());
         int newTimeBonus = GetTimeBonus();
-        roundscr = PlayerDataManager.instance.EncodeInMemory((System.Convert.ToInt32(PlayerDataManager.instance.DecodeInMemory(roundscr)) + newTimeBonus).ToString());
-        Score.text = PlayerDataManager.instance.DecodeInMemory(roundscr);
+        roundScore = PlayerDataManager.instance.EncodeInMemory((System.Convert.ToInt32(PlayerDataManager.instance.DecodeInMemory(roundScore)) + newTimeBonus).ToString());
+        Score.text = PlayerDataManager.instance.DecodeInMemory(roundScore);
 
         StartCoroutine(ChangeQuestion(newTimeBonus));
     }
@@ -655,7 +655,7 @@ public class QuestionManager : MonoBehaviour
         {
             SecondChance.SetActive(false);
             ResetOptions();
-            Score.text = PlayerDataManager.instance.DecodeInMemory(roundscr);
+            Score.text = PlayerDataManager.instance.DecodeInMemory(roundScore);
 
             PlayerDataManager.instance.StartCoroutine(PlayerDataManager.instance.CheckForAchievementCompletion(currentRound));
 
@@ -663,7 +663,7 @@ public class QuestionManager : MonoBehaviour
             StartButton.interactable = true;
 
             //Setting the high score
-            PlayerDataManager.instance.SetHighScore(roundscr);
+            PlayerDataManager.instance.SetHighScore(roundScore);
 
             // The null check covers only the music call; the next line uses SoundManager.instance
             // without one.
@@ -725,7 +725,7 @@ public class QuestionManager : MonoBehaviour
     {
         SecondChance.SetActive(false);
         ResetOptions();
-        Score.text = PlayerDataManager.instance.DecodeInMemory(roundscr);
+        Score.text = PlayerDataManager.instance.DecodeInMemory(roundScore);
 
         PlayerDataManager.instance.StartCoroutine(PlayerDataManager.instance.CheckForAchievementCompletion(currentRound));
 
@@ -733,7 +733,7 @@ public class QuestionManager : MonoBehaviour
         StartButton.interactable = true;
 
         //Setting the high score
-        PlayerDataManager.instance.SetHighScore(roundscr);
+        PlayerDataManager.instance.SetHighScore(roundScore);
 
         if (SoundManager.instance != null)
             SoundManager.instance.PlayMusic(AudioClipLoader.instance.GetAudioClip("MUSIC_SCORE"), false);
@@ -911,7 +911,7 @@ public class QuestionManager : MonoBehaviour
     */
     public string GetScore()
     {
-        return roundscr;
+        return roundScore;
     }
 
     //! Reset the score
@@ -919,8 +919,8 @@ public class QuestionManager : MonoBehaviour
     */
     public void ResetScore()
     {
-        roundscr = PlayerDataManager.instance.EncodeInMemory("0");
-        Score.text = PlayerDataManager.instance.DecodeInMemory(roundscr);
+        roundScore = PlayerDataManager.instance.EncodeInMemory("0");
+        Score.text = PlayerDataManager.instance.DecodeInMemory(roundScore);
     }
 
     //! Wild Card Time
