@@ -46,7 +46,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
         return PurchaseProcessingResult.Complete;
     }
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
 
     }

@@ -13,12 +13,12 @@ public class LeaderboardEntry : MonoBehaviour
     [SerializeField]
     private RawImage entryPic;
 
-    public void Initialize(int rankStr, string nameStr, string scoreStr, Texture picTex)
+    public void Initialize(int rank, string nameStr, string scoreStr, Texture picTex)
     {
         entryName.text = nameStr;
         entryScore.text = scoreStr;
         entryPic.texture = picTex;
-        entryRank.text = rankStr.ToString();
+        entryRank.text = rank.ToString();
     }
 
 }
